@@ -104,6 +104,7 @@ namespace Jallevex.QQ.QQCore
         void ClusterCommandReply_SearchCluster(ClusterSearch searchType, ClusterInfo[] clusters);
         void ClusterCommandReply_SendIM(ClusterId clusterId);
         void DeleteFriendReply(DeleteFriendReply replyCode);
+        void DownloadFriendGroupingReply(DownloadFriendGroupingReply replyCode, FriendGroupingPosition position, DownloadFriendEntry[] friends);
 
         /// <summary>
         /// moreRemarks true means another batch download is needed to get the remaining remarks.
@@ -113,6 +114,8 @@ namespace Jallevex.QQ.QQCore
         void FriendCommentCommandReply(FriendCommentCommand subCommand, FriendCommentCommandReply replyCode);
         void FriendStatusChange(FriendStatus friendStatus, uint myUin);
 
+        void GetFriendListReply(FriendListPosition position, QQFriend[] friends);
+        void GetFriendOnlineReply(FriendOnlinePosition position, FriendOnlineEntry[] onlineFriends);
         void GetUserInfoReply(ContactInfo contactInfo);
 
         void GroupingNamesOpReply(GroupingNamesOpReply replyCode, ArrayList groupNames);

@@ -34,7 +34,7 @@ namespace Jallevex.QQ.QQCore.Bean
 		/// </summary>
 		public void ReadBean(ByteBuffer buf)
 		{
-			uin = buf.GetUInt();
+			uin = (Uin)buf.GetUInt();
 			type = (IDType)buf.Get();
 			// The group index sits in the upper six bits of its byte, so the low two bits are
 			// dropped. For example, 0x0C gives group 3.

@@ -21,7 +21,7 @@ namespace Jallevex.QQ.QQCore.Bean {
       buf.Get();
       senderName = Util.GetString(buf, 0x00, 13);
       buf.Get();                                // 0x00
-      message = Util.GetString(buf, 0x00);
+      message = Util.GetString(buf, (byte)0x00);
     }
 
     /// <summary>
@@ -37,7 +37,7 @@ namespace Jallevex.QQ.QQCore.Bean {
       buf.Get();                                // 0x00
       buf.GetUInt();                            // 4 Bytes Server Timestamp
       buf.Get();                                // 0x00
-      message = Util.GetString(buf, 0x00);      // Message
+      message = Util.GetString(buf, (byte)0x00);      // Message
     }
 
     private string message;

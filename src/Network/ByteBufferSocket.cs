@@ -89,11 +89,11 @@ namespace Jallevex.QQ.QQCore.Network
 		}
 		public static ByteBufferSocket CreateSocks5Proxid(IPEndPoint endPoint, bool udp)
 		{
-			return null;
+			return new ByteBufferSocket(new Socks5Proxy(endPoint, udp));
 		}
 		public static ByteBufferSocket CreateSocks5Proxid(IPEndPoint endPoint, bool udp, string username, string password)
 		{
-			return null;
+			return new ByteBufferSocket(new Socks5Proxy(endPoint, udp, username, password));
 		}
 		private static ByteBufferSocket Create(ByteBufferSocketProvider provider, bool udp)
 		{

@@ -81,13 +81,13 @@ namespace Jallevex.QQ.QQCore.Network
                     this.socket = ByteBufferSocket.Create(this.user.Udp);
                     break;
                 case ProxyType.Http:
-                    this.socket = ByteBufferSocket.CreateHttpProxied(this.proxy.EndPoint);
+                    this.socket = this.proxy.Auth ? ByteBufferSocket.CreateHttpProxied(this.proxy.EndPoint, this.proxy.Username, this.proxy.Password) : ByteBufferSocket.CreateHttpProxied(this.proxy.EndPoint);
                     break;
                 case ProxyType.Socks5Udp:
-                    this.socket = ByteBufferSocket.CreateSocks5Proxid(this.proxy.EndPoint, true);
+                    this.socket = this.proxy.Auth ? ByteBufferSocket.CreateSocks5Proxid(this.proxy.EndPoint, true, this.proxy.Username, this.proxy.Password) : ByteBufferSocket.CreateSocks5Proxid(this.proxy.EndPoint, true);
                     break;
                 case ProxyType.Socks5Tcp:
-                    this.socket = ByteBufferSocket.CreateSocks5Proxid(this.proxy.EndPoint, false);
+                    this.socket = this.proxy.Auth ? ByteBufferSocket.CreateSocks5Proxid(this.proxy.EndPoint, false, this.proxy.Username, this.proxy.Password) : ByteBufferSocket.CreateSocks5Proxid(this.proxy.EndPoint, false);
                     break;
             }
 

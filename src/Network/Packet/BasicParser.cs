@@ -1,8 +1,6 @@
 namespace Jallevex.QQ.QQCore.Network.Packet {
   using Jallevex.QQ.QQCore.Bean;
 
-  using In = Jallevex.QQ.QQCore.Network.Packet.In;
-  using Out = Jallevex.QQ.QQCore.Network.Packet.Out;
 
   /// <summary>
   /// BasicParser parses the Basic Packet (0x02) only.

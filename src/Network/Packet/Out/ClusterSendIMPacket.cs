@@ -103,7 +103,7 @@ namespace Jallevex.QQ.QQCore.Network.Packet.Out
         }
 
         public ClusterSendIMPacket(QQUser user)
-            : this(user, ClusterCommand.ClusterSendIM)
+            : this(user, ClusterCommand.SendIM)
         {
         }
 
@@ -122,7 +122,7 @@ namespace Jallevex.QQ.QQCore.Network.Packet.Out
         }
 
         public ClusterSendIMPacket(ByteBuffer buf, int length, QQUser user)
-            : this(buf, length, user, ClusterCommand.ClusterSendIM)
+            : this(buf, length, user, ClusterCommand.SendIM)
         {
         }
 

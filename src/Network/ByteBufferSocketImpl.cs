@@ -15,7 +15,7 @@ namespace Jallevex.QQ.QQCore.Network
 		
 		private readonly AsyncCallback connectCallback;
 		private readonly AsyncCallback sendCallback;
-		private readonly AsyncCallback receiveCallback;
+		private IAsyncResult sending;
 
 		public event DateReceived DateReceiving;
 		public event SocketConnected SocketConnecting;
@@ -36,7 +36,6 @@ namespace Jallevex.QQ.QQCore.Network
 			// allocated per operation.
 			connectCallback = new AsyncCallback(FinishConnect);
 			sendCallback = new AsyncCallback(FinishSend);
-			receiveCallback = new AsyncCallback(FinishReceive);
 		}
 		
 		public bool Connected
@@ -73,7 +72,15 @@ namespace Jallevex.QQ.QQCore.Network
 				else							
 					endPoint = new IPEndPoint(Dns.Resolve(host).AddressList[0], port);	
 				
-				socket.BeginConnect(endPoint, connectCallback, null);
+				// A UDP connect only names the peer and completes at once, and a BeginConnect that
+				// completes at once is never called back under Mono, so it is done directly.
+				if(Udp)
+				{
+					socket.Connect(endPoint);
+					FinishConnect(null);
+				}
+				else
+					socket.BeginConnect(endPoint, connectCallback, null);
 			}
 			catch(Exception e)
 			{
@@ -84,6 +91,9 @@ namespace Jallevex.QQ.QQCore.Network
 		
 		public void Dispose()
 		{
+			// The last packet sent, such as a logout, goes out before the socket closes.
+			if(sending != null)
+				sending.AsyncWaitHandle.WaitOne(1000);
 			socket.Close();
 		}
 		
@@ -113,7 +123,7 @@ namespace Jallevex.QQ.QQCore.Network
 			{
 				// The buffer is passed as the async state so that FinishSend can advance its
 				// offset.
-				socket.BeginSend(buf.Buffer, buf.Offset, buf.Size, SocketFlags.None, sendCallback, buf);
+				sending = socket.BeginSend(buf.Buffer, buf.Offset, buf.Size, SocketFlags.None, sendCallback, buf);
 			}
 			catch(Exception e)
 			{
@@ -122,24 +132,26 @@ namespace Jallevex.QQ.QQCore.Network
 			}
 		}
 		
+		/// <summary>
+		/// Reads on the maintaining thread: a read begun in the background would leave the bytes
+		/// waiting, so the next Poll would begin another read of the same bytes, and those reads
+		/// would hand on the stream out of order.
+		/// </summary>
 		private void Receive(ByteBuffer buf)
 		{
-			try
-			{
-				socket.BeginReceive(buf.Buffer, buf.Offset, buf.Size, SocketFlags.None, receiveCallback, buf);
-			}
-			catch(Exception e)
-			{
-				if(SocketError != null)
-					SocketError(this, e);
-			}
+			buf.Offset += socket.Receive(buf.Buffer, buf.Offset, buf.Size, SocketFlags.None);
+			buf.Flip();
+			
+			if(DateReceiving != null)
+				DateReceiving(this, buf);
 		}
 		
 		private void FinishConnect(IAsyncResult result)
 		{
 			try
 			{
-				socket.EndConnect(result);
+				if(result != null)
+					socket.EndConnect(result);
 				IPEndPoint localEndPoint = (IPEndPoint)socket.LocalEndPoint;
 				if(SocketConnecting != null)
 					SocketConnecting(this, localEndPoint.Address.ToString(), localEndPoint.Port);
@@ -164,27 +176,6 @@ namespace Jallevex.QQ.QQCore.Network
 				
 				if(buf.HasRemaining)
 					Send(buf);
-			}
-			catch(Exception e)
-			{
-				if(SocketError != null)
-					SocketError(this, e);
-			}
-		}
-		
-		private void FinishReceive(IAsyncResult result)
-		{
-			try
-			{
-				ByteBuffer buf = (ByteBuffer)(result.AsyncState);
-				
-				buf.Offset += socket.EndReceive(result);
-				// Offset now marks the end of the received data; Flip turns the buffer from being
-				// written into being read before handlers see it.
-				buf.Flip();
-				
-				if(DateReceiving != null)
-					DateReceiving(this, buf);
 			}
 			catch(Exception e)
 			{

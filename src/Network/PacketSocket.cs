@@ -142,7 +142,8 @@ namespace Jallevex.QQ.QQCore.Network
             {
                 try
                 {
-                    if (Parsers.Accept(buf, this.user.Udp))
+                    // Over TCP one read may hold several packets, each read in turn.
+                    while (buf.HasRemaining && Parsers.Accept(buf, this.user.Udp))
                     {
                         InPacket p = Parsers.ParserIncoming(buf, this.user.Udp, this.user);
 

@@ -73,7 +73,7 @@ namespace ImServer
 			cluster.Id = ++this.lastClusterId;
 			cluster.Type = (ClusterType)req.Get();
 			cluster.Parent = req.GetUInt();
-			cluster.Name = Util.GetString(req, req.Get());
+			cluster.Name = Util.GetString(req, (int)req.Get());
 			cluster.Creator = c.Account.Uin;
 			cluster.Members.Add(cluster.Creator);
 			while (req.Size >= 4)

@@ -70,7 +70,7 @@ namespace ImServer
 			{
 				c.Account.GroupNames.Clear();
 				while (req.HasRemaining)
-					c.Account.GroupNames.Add(Util.GetString(req, req.Get()));
+					c.Account.GroupNames.Add(Util.GetString(req, (int)req.Get()));
 			}
 			else
 			{

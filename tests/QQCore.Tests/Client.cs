@@ -94,7 +94,7 @@ namespace QQCore.Tests
 		public override void LoginReply_Error() => this.Record("LoginReply_Error");
 		public override void LoginReply_PasswordError(string errorMessage) => this.Record("LoginReply_PasswordError", errorMessage);
 		public override void LoginReply_BeginRedirect(byte[] redirectIp, int redirectPort) => this.Record("LoginReply_BeginRedirect", redirectIp, redirectPort);
-		public override void GetFriendListReply(FriendListPosition position, QQFriend[] friends) => this.Record("GetFriendListReply", friends);
+		public override void GetFriendListReply(FriendListPosition position, QQFriend[] friends) => this.Record("GetFriendListReply", friends, position);
 		public override void GotAllFriendList() => this.Record("GotAllFriendList");
 		public override void GroupingNamesOpReply(GroupingNamesOpReply replyCode, ArrayList groupNames) => this.Record("GroupingNamesOpReply", groupNames);
 		public override void GroupNamesGot() => this.Record("GroupNamesGot");

@@ -27,13 +27,16 @@ namespace QQCore.Tests
 		}
 
 		/// <summary>
-		/// Starts the client and waits until its login has loaded the online friends.
+		/// Starts the client and waits until what its login asks for has come, then forgets it.
 		/// </summary>
 		public static Client LoggedIn(Server server, uint uin, string password, bool udp = true)
 		{
 			Client client = new Client(uin, password, udp);
 			client.Network.Start("127.0.0.1", server.Port);
-			client.Take("GotAllFriendOnline");
+			foreach (string name in new[] { "GotAllFriendOnline", "GetUserInfoReply", "ChangeStatusReply", "RequestKeyReply" })
+				client.Take(name);
+			lock (client.calls)
+				client.calls.Clear();
 			return client;
 		}
 

@@ -11,17 +11,12 @@ namespace Jallevex.QQ.QQCore.Network.Packet
 	{
 		private static int lastSequence;
 
-		protected bool ack;
-		protected internal int sendCount = 1;
-		protected byte[] body;
-
 		/// <summary>
 		/// True when the server answers this packet.
 		/// </summary>
-		public bool NeedAck
-		{
-			get { return this.ack; }
-		}
+		protected bool ack;
+		protected internal int sendCount = 1;
+		protected byte[] body;
 
 		public byte[] Body
 		{

@@ -10,7 +10,7 @@ namespace Jallevex.QQ.QQCore
 	/// </summary>
 	public sealed class Util
 	{
-		public const string DEFAULT_ENCODING = "GB18030";
+		private const string DEFAULT_ENCODING = "GB18030";
 
 		private static readonly Encoding encoding = Encoding.GetEncoding(DEFAULT_ENCODING);
 

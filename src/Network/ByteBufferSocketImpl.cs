@@ -135,11 +135,20 @@ namespace Jallevex.QQ.QQCore.Network
 		/// <summary>
 		/// Reads on the maintaining thread: a read begun in the background would leave the bytes
 		/// waiting, so the next Poll would begin another read of the same bytes, and those reads
-		/// would hand on the stream out of order.
+		/// would hand on the stream out of order. A stream that reads nothing was closed by the peer:
+		/// the socket is closed, so that it is no longer polled, and the close is reported once.
 		/// </summary>
 		private void Receive(ByteBuffer buf)
 		{
-			buf.Offset += socket.Receive(buf.Buffer, buf.Offset, buf.Size, SocketFlags.None);
+			int received = socket.Receive(buf.Buffer, buf.Offset, buf.Size, SocketFlags.None);
+			if(received == 0 && !Udp)
+			{
+				socket.Close();
+				if(SocketError != null)
+					SocketError(this, new NotConnectedException());
+				return;
+			}
+			buf.Offset += received;
 			buf.Flip();
 			
 			if(DateReceiving != null)

@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Jallevex.QQ.QQCore;
+using Jallevex.QQ.QQCore.Network;
 using ImServer;
 using Xunit;
 
@@ -63,7 +64,7 @@ namespace QQCore.Tests
 		{
 			TcpClient server = new TcpClient();
 			server.Connect(target);
-			Task.Run(() => server.GetStream().CopyTo(stream));
+			Task.Run(() => { server.GetStream().CopyTo(stream); stream.Close(); });
 			stream.CopyTo(server.GetStream());
 		}
 
@@ -163,6 +164,17 @@ namespace QQCore.Tests
 			{
 				Assert.Contains("refused", client.Take<Exception>("SocketError").Message);
 				Assert.False(client.Seen("LoginReply_Ok"));
+			}
+		}
+
+		[Fact]
+		public void TheServerClosingTheConnectionEndsInASocketError()
+		{
+			using (Client client = this.Through(ProxyType.Http, false, null))
+			{
+				client.Take("GotAllFriendOnline");
+				using (Client.LoggedIn(this.server, 10001, "alice"))
+					Assert.IsType<NotConnectedException>(client.Take("SocketError")[0]);
 			}
 		}
 	}

@@ -4,6 +4,7 @@ using System.Linq;
 using Jallevex.QQ.QQCore;
 using Jallevex.QQ.QQCore.Bean;
 using Jallevex.QQ.QQCore.Misc;
+using Jallevex.QQ.QQCore.Network;
 using Jallevex.QQ.QQCore.Network.Packet.Out;
 using ImServer;
 using Xunit;
@@ -152,6 +153,7 @@ namespace QQCore.Tests
 			using (Client second = Client.LoggedIn(this.server, 10001, "alice"))
 			{
 				Assert.NotEmpty(first.Take<string>("IMReceive_SystemMessage"));
+				Assert.IsType<NotConnectedException>(first.Take("SocketError")[0]);
 				second.Network.Stop();
 				object[] change;
 				do

@@ -74,12 +74,18 @@ namespace Jallevex.QQ.QQCore.Network.Proxyies
 		}
 
 		/// <summary>
-		/// Reads what is waiting into a flipped buffer, or returns null to drop it.
+		/// Reads what is waiting into a flipped buffer, or returns null to drop it. A stream that
+		/// reads nothing was closed: it is closed here too, so that it is no longer polled.
 		/// </summary>
 		protected virtual ByteBuffer Receive(Socket socket)
 		{
 			ByteBuffer buf = ByteBuffer.Allocate();
 			buf.Offset = socket.Receive(buf.Buffer);
+			if(buf.Offset == 0 && !this.udp)
+			{
+				socket.Close();
+				throw new NotConnectedException();
+			}
 			buf.Flip();
 			return buf;
 		}

@@ -8,6 +8,6 @@ namespace Jallevex.QQ.QQCore
 		InSame = 0,
 		InToOut = 1,
 		OutToIn = 2,
-		AllOut = 0
+		AllOut = 3
 	}
 }

@@ -176,7 +176,7 @@ namespace Jallevex.QQ.QQCore.Network.Packet.Out
                 // The font name is always encoded as GB18030, whatever the Encoding property says.
                 fontData = System.Text.Encoding.GetEncoding("GB18030").GetBytes(fontName);
             }
-            catch (IOException)
+            catch (ArgumentException)
             {
                 fontData = ClusterCommandPacket.SIMSUN;
             }

@@ -136,16 +136,17 @@ namespace Jallevex.QQ.QQCore.Network
 		/// Reads on the maintaining thread: a read begun in the background would leave the bytes
 		/// waiting, so the next Poll would begin another read of the same bytes, and those reads
 		/// would hand on the stream out of order. A stream that reads nothing was closed by the peer:
-		/// the socket is closed, so that it is no longer polled, and the close is reported once.
+		/// the close is reported once, before a send that ends after it can report the closed socket,
+		/// and the socket is closed, so that it is no longer polled.
 		/// </summary>
 		private void Receive(ByteBuffer buf)
 		{
 			int received = socket.Receive(buf.Buffer, buf.Offset, buf.Size, SocketFlags.None);
 			if(received == 0 && !Udp)
 			{
-				socket.Close();
 				if(SocketError != null)
 					SocketError(this, new NotConnectedException());
+				socket.Close();
 				return;
 			}
 			buf.Offset += received;

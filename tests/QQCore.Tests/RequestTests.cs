@@ -31,8 +31,7 @@ namespace QQCore.Tests
 		{
 			this.alice.Dispose();
 			this.bob.Dispose();
-			this.carol.Network.SendChangeStatusPacket(true);
-			this.carol.Take("ChangeStatusReply");
+			this.carol.Dispose();
 			this.server.Stop();
 		}
 

@@ -106,8 +106,8 @@ namespace Jallevex.QQ.QQCore.Network.Packet {
       case Command.SendIM:         return new In.SendIMReplyPacket(buf, length, user);
       case Command.RecvIM:         return new In.ReceiveIMPacket(buf, length, user);
 
-      case Command.RequestFace:        return new In.LoginReplyPacket(buf, length, user);
-      case Command.BeginTransfer:      return new In.GetFriendListReplyPacket(buf, length, user);
+      case Command.Login:              return new In.LoginReplyPacket(buf, length, user);
+      case Command.GetFriendList:      return new In.GetFriendListReplyPacket(buf, length, user);
       case Command.GetFriendOnline:    return new In.GetFriendOnlineReplyPacket(buf, length, user);
 
       case Command.RequestLoginToken:       return new In.RequestLoginTokenReplyPacket(buf, length, user);
@@ -145,8 +145,8 @@ namespace Jallevex.QQ.QQCore.Network.Packet {
       case Command.SendIM:         return new Out.SendIMPacket(buf, length, user);
       case Command.RecvIM:         return new Out.ReceiveIMReplyPacket(buf, length, user);
 
-      case Command.RequestFace:    return new Out.LoginPacket(buf, length, user);
-      case Command.BeginTransfer:  return new Out.GetFriendListPacket(buf, length, user);
+      case Command.Login:          return new Out.LoginPacket(buf, length, user);
+      case Command.GetFriendList:  return new Out.GetFriendListPacket(buf, length, user);
       case Command.GetFriendOnline:return new Out.GetFriendOnlinePacket(buf, length, user);
 
       case Command.RequestLoginToken:	return new Out.RequestLoginTokenPacket(buf, length, user);

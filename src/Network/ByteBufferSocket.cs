@@ -121,8 +121,7 @@ namespace Jallevex.QQ.QQCore.Network
 			{
 				if (this.provider.NeedMaintain)
 				{
-					// This 200 is INTERVAL's value written as a literal, so change both together.
-					this.provider.Maintain(200);
+					this.provider.Maintain(INTERVAL);
 				}
 			}
 			this.disposing = true;

@@ -15,7 +15,7 @@ namespace Jallevex.QQ.QQCore.Network.Packet
         /// Built locally with command 0xffff and an error code rather than read from the wire, so
         /// there is no body to parse.
         /// </summary>
-        public ErrorPacket(int errorCode, QQUser user) : base((Command)0xffff, user)
+        public ErrorPacket(int errorCode, QQUser user) : base(Command.Unknown, user)
         {
             this.errorCode = errorCode;
         }

@@ -37,11 +37,11 @@ namespace Jallevex.QQ.QQCore.Network.Packet.Out
             set => this.type = value;
         }
 
-        public ClusterCreateTempClusterPacket(QQUser user) : base(user, (ClusterCommand)0x30)
+        public ClusterCreateTempClusterPacket(QQUser user) : base(user, ClusterCommand.CreateTempCluster)
         {
         }
 
-        public ClusterCreateTempClusterPacket(ByteBuffer buf, int length, QQUser user) : base(buf, length, user, (ClusterCommand)0x30)
+        public ClusterCreateTempClusterPacket(ByteBuffer buf, int length, QQUser user) : base(buf, length, user, ClusterCommand.CreateTempCluster)
         {
         }
 

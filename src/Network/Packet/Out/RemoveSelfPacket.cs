@@ -18,10 +18,10 @@ namespace Jallevex.QQ.QQCore.Network.Packet.Out
         }
 
         /// <summary>
-        /// Command 0x1c with an ack requested. The body is only RemoveFrom, so set it before
+        /// Command RemoveSelf with an ack requested. The body is only RemoveFrom, so set it before
         /// sending.
         /// </summary>
-        public RemoveSelfPacket(QQUser user) : base((Command)0x1c, true, user)
+        public RemoveSelfPacket(QQUser user) : base(Command.RemoveSelf, true, user)
         {
         }
 

@@ -66,7 +66,7 @@ namespace Jallevex.QQ.QQCore.Network.Packet._05
         /// File Transfer data packet
         /// </summary>
         public TransferPacket(QQUser user, bool data, bool last)
-            : base((Command) 0x23, !data || last, user)
+            : base(Command.Transfer, !data || last, user)
         {
             // An ack is requested for the header packet and for the last fragment only, since the
             // base gets `!data || last`.
@@ -80,7 +80,7 @@ namespace Jallevex.QQ.QQCore.Network.Packet._05
         /// PutBody writes.
         /// </summary>
         public TransferPacket(QQUser user)
-            : base((Command) 0x23, false, user)
+            : base(Command.Transfer, false, user)
         {
             this.requestSend = false;
             this.dataReply = false;

@@ -13,7 +13,7 @@ namespace Jallevex.QQ.QQCore.Network.Packet._05
         /// The command and ack arguments are ignored. This packet always goes out with command
         /// 0xffff and no ack request.
         /// </summary>
-        public Unknown05OutPacket(char command, bool ack, QQUser user) : base((Command)0xffff, false, user)
+        public Unknown05OutPacket(char command, bool ack, QQUser user) : base(Command.Unknown, false, user)
         {
         }
 

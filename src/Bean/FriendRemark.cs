@@ -95,7 +95,7 @@ namespace Jallevex.QQ.QQCore.Bean
 		{
 			for (int i = 0; i < 7; i++)
 			{
-				int length = (int)buf.Get() & 255;
+				int length = buf.Get() & 255;
 				// A zero length consumes no text bytes and leaves that field as it was, which is
 				// null on a fresh struct.
 				if (length > 0)

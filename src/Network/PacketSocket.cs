@@ -39,10 +39,8 @@ namespace Jallevex.QQ.QQCore.Network
         //
         public PacketSocket(QQUser user)
         {
-            Proxy proxy = new Proxy(ProxyType.None);
-
             this.user = user;
-            this.proxy = proxy;
+            this.proxy = new Proxy(ProxyType.None);
 
             CreateSocket();
         }

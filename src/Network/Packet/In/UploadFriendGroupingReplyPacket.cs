@@ -25,7 +25,7 @@ namespace Jallevex.QQ.QQCore.Network.Packet.In
 		{
 			// One byte is cast straight to the enum, so values with no named member pass through
 			// unchecked.
-			this.replyCode = (UploadFriendGroupingReply)((int)buf.Get());
+			this.replyCode = (UploadFriendGroupingReply)buf.Get();
 		}
 	}
 }

@@ -142,20 +142,18 @@ namespace Jallevex.QQ.QQCore.Network.Packet.Out
             buf.PutUShort(0); //Length
 
             // 讯息内容
-            byte[] b = null;
             int index;
             int start = 0;
-            string tmps;
+            string text;
             // Each 0x14 starts a face code. The text before it is encoded normally, then 0x14 and
             // the low byte of the next character are written raw, and scanning resumes after that
             // pair. So a 0x14 must always be followed by one more character.
             for (; (index = message.IndexOf('\x0014', start)) != -1; start = index + 2)
             {
-                tmps = message.Substring(start, index - start);
-                if (!tmps.Equals(""))
+                text = message.Substring(start, index - start);
+                if (!text.Equals(""))
                 {
-                    b = Util.GetBytes(tmps);
-                    buf.Put(b);
+                    buf.Put(Util.GetBytes(text));
                 }
 
                 buf.Put(0x14);
@@ -164,9 +162,8 @@ namespace Jallevex.QQ.QQCore.Network.Packet.Out
             // Text after the last face code, or the whole message when it has none.
             if (start < message.Length)
             {
-                tmps = message.Substring(start);
-                b = Util.GetBytes(tmps);
-                buf.Put(b);
+                text = message.Substring(start);
+                buf.Put(Util.GetBytes(text));
             }
 
             // 字形

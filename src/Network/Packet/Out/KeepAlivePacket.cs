@@ -22,7 +22,7 @@ namespace Jallevex.QQ.QQCore.Network.Packet.Out
 		{
 			// The body is the uin as decimal text with no length prefix, so uin 10001 sends the
 			// five characters 10001.
-			buf.Put(Util.GetBytes(Convert.ToString((uint)this.user.Uin)));
+			buf.Put(Util.GetBytes(Convert.ToString(this.user.Uin)));
 		}
 	}
 }

@@ -81,8 +81,8 @@ namespace Jallevex.QQ.QQCore.Network.Packet._05
 			buf.PutUInt(0u);
 			buf.PutUShort((ushort)this.user.FileAgentToken.Length);
 			buf.Put(this.user.FileAgentToken);
-			buf.Put((byte)4);
-			buf.Put((byte)76);
+			buf.Put(4);
+			buf.Put(76);
 			buf.PutUInt(this.clusterId);
 			buf.PutUInt(this.imageLength);
 			buf.Put(this.md5);

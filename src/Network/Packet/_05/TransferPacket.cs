@@ -141,9 +141,9 @@ namespace Jallevex.QQ.QQCore.Network.Packet._05
                     buf.PutLong(0L);
                     // Counted from the second placeholder, so the length includes that
                     // placeholder. With a 16-byte Md5 and a 10-byte name: 2+16+16+4+2+10+8 = 58.
-                    char tmp3 = (char) (buf.Offset - offset);
-                    buf.PutUShort(offset - 2, (ushort) tmp3);
-                    buf.PutUShort(offset, (ushort) tmp3);
+                    ushort length = (ushort) (buf.Offset - offset);
+                    buf.PutUShort(offset - 2, length);
+                    buf.PutUShort(offset, length);
                 }
             }
             else
@@ -156,7 +156,7 @@ namespace Jallevex.QQ.QQCore.Network.Packet._05
                 if (this.dataReply)
                 {
                     buf.PutUShort(1);
-                    buf.Put((byte) 2);
+                    buf.Put(2);
                 }
                 else
                 {

@@ -214,15 +214,15 @@ namespace Jallevex.QQ.QQCore
 				// Pop removes the set from the map, so a completed message is delivered once and
 				// its fragments are freed.
 				FragmentSet fs = clusterMap.Pop(clusterIM.MessageId);
-				foreach(Fragmentable kanna in fs)
-					sb.Append(kanna.Message);
+				foreach(Fragmentable fragment in fs)
+					sb.Append(fragment.Message);
 				
 				// The fragment that arrived last is cloned as the template, so its header fields
 				// go with the merged message and only Message is replaced.
-				ClusterIM megreClusterIM = (ClusterIM)clusterIM.Clone();
-				megreClusterIM.Message = sb.ToString();
+				ClusterIM mergedClusterIM = (ClusterIM)clusterIM.Clone();
+				mergedClusterIM.Message = sb.ToString();
 				
-				IMReceive_ClusterIM0(header, megreClusterIM);
+				IMReceive_ClusterIM0(header, mergedClusterIM);
 			}
 		}
 
@@ -249,13 +249,13 @@ namespace Jallevex.QQ.QQCore
 				StringBuilder sb = new StringBuilder();
 				
 				FragmentSet fs = normalMap.Pop(normalIM.MessageId);
-				foreach(Fragmentable kanna in fs)
-					sb.Append(kanna.Message);
+				foreach(Fragmentable fragment in fs)
+					sb.Append(fragment.Message);
 				
-				NormalIM megreIM = (NormalIM)normalIM.Clone();
-				megreIM.Message = sb.ToString();
+				NormalIM mergedIM = (NormalIM)normalIM.Clone();
+				mergedIM.Message = sb.ToString();
 				
-				IMReceive_Normal0(header, normalHeader, megreIM);
+				IMReceive_Normal0(header, normalHeader, mergedIM);
 			}
 		}
 
